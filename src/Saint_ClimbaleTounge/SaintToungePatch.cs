@@ -86,10 +86,10 @@ namespace Saint_ClimbaleTounge
             {
                 if (index <= SaintClimbAbleCount)
                 {
-                    return Vector2.Lerp(Saint.bodyChunks[1].pos + Saint.bodyChunks[1].vel, Saint.bodyChunks[0].pos + Saint.bodyChunks[0].vel, index == 0 ? 0 : index / SaintClimbAbleCount);
+                    return Vector2.Lerp(Saint.bodyChunks[1].pos + Saint.bodyChunks[1].vel, Saint.bodyChunks[0].pos + Saint.bodyChunks[0].vel, index == 0 ? 0 : index / (float)SaintClimbAbleCount);
                 }
                 else
-                    return saintTongue.rope.GetPosition(index);
+                    return saintTongue.rope.GetPosition(index - SaintClimbAbleCount);
             }
 
             // A detached tongue reports a point far outside the room, so no overlap check can
@@ -217,7 +217,9 @@ namespace Saint_ClimbaleTounge
         public static void AddVine(Room r , Player p)
         {
             DummyVine vineInstance;
-            if (SaintToungeTable.TryGetValue(p, out vineInstance))
+            // A player being constructed has no room yet; NewRoom registers its vine once it is
+            // placed.
+            if (r != null && SaintToungeTable.TryGetValue(p, out vineInstance))
             {
                 // Entering a room without a vine system creates one here instead of skipping the
                 // vine.
