@@ -148,7 +148,6 @@ public class ClimbableVinesSystem
     public class VinePosition
     {
         public IClimbableVine vine;
-        public int index;
     }
 
     public List<IClimbableVine> vines = new List<IClimbableVine>();
@@ -164,7 +163,7 @@ public class ClimbableVinesSystem
                 float distance = (vine.Pos(i) - pos).magnitude;
                 if (distance <= rad + vine.Rad(i) && distance < nearestDistance)
                 {
-                    nearest = new VinePosition { vine = vine, index = i };
+                    nearest = new VinePosition { vine = vine };
                     nearestDistance = distance;
                 }
             }

@@ -22,8 +22,6 @@ namespace UnityEngine
 
         // t is clamped to [0, 1], as Unity does.
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Math.Max(0f, Math.Min(1f, t));
-
-        public override string ToString() => $"({x:0.0}, {y:0.0})";
     }
 
     public static class Debug
