@@ -7,13 +7,9 @@ namespace BepInEx
     [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin : Attribute
     {
-        public string GUID, Name, Version;
-
+        // Only the loader reads these, and the stand-in has no loader, so they are not kept.
         public BepInPlugin(string GUID, string Name, string Version)
         {
-            this.GUID = GUID;
-            this.Name = Name;
-            this.Version = Version;
         }
     }
 
