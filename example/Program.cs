@@ -1,7 +1,6 @@
 // The start: plays the host's part, the mod loader's and the game's, with the stand-ins in stubs/,
 // and prints what the mod changed after each step. The mod's own Debug lines show as they come.
 using System;
-using Saint_ClimbaleTounge;
 using SlugTemplate;
 using UnityEngine;
 
@@ -38,9 +37,6 @@ Show($"Saint grabbed its own tongue: its animation is now {saint.animation}");
 bare.AddObject(saint);
 saint.NewRoom(bare);
 Show("Saint moved into a room that had no vine system");
-
-SaintToungePatch.RemoveVine(room, saint);
-Show("Saint's vine removed from the first room");
 
 static Player Place(Player player, Room room, float x)
 {

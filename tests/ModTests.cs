@@ -95,14 +95,16 @@ public class ModTests
     }
 
     [Fact]
-    public void EnteringARoomWithoutVinesCreatesASystemHoldingTheVineOnce()
+    public void EnteringARoomWithoutVinesMovesTheVineIntoANewSystemOnce()
     {
-        Player saint = Place("Saint", LoadedRoom(), 100);
+        Room first = LoadedRoom();
+        Player saint = Place("Saint", first, 100);
         var bare = new Room();
         saint.NewRoom(bare);
         saint.NewRoom(bare);
         Assert.Contains(bare.climbableVines, bare.objects);
         Assert.Same(VineOf(saint), Assert.Single(bare.climbableVines.vines));
+        Assert.Empty(first.climbableVines.vines);
     }
 
     [Fact]

@@ -241,8 +241,9 @@ namespace Saint_ClimbaleTounge
             DummyVine vineInstance;
             if (SaintToungeTable.TryGetValue(p, out vineInstance))
             {
-                // A room that never had a vine system holds nothing to remove.
-                if (r.climbableVines == null )
+                // A player placed for the first time leaves no room, and a room that never had a
+                // vine system holds nothing to remove.
+                if (r == null || r.climbableVines == null )
                 {
                     return;
                 }

@@ -60,6 +60,8 @@ public class Plugin : BaseUnityPlugin
 
     private void Player_NewRoom(On.Player.orig_NewRoom orig, Player self, Room newRoom)
     {
+        // The vine leaves the room being left while self.room still names it.
+        Saint_ClimbaleTounge.SaintToungePatch.RemoveVine(self.room, self);
         orig(self, newRoom);
         // The base method has already moved the player, so the vine is registered with the room
         // being entered.
