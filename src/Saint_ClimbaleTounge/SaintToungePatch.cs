@@ -100,7 +100,7 @@ namespace Saint_ClimbaleTounge
         //use the Vine to Push a creature
         public void Push(int index, Vector2 movement)
         {
-            (Saint as Creature).mainBodyChunk.vel += movement / 2;
+            Saint.mainBodyChunk.vel += movement / 2;
         }
 
         //radius of vine
@@ -111,7 +111,7 @@ namespace Saint_ClimbaleTounge
             {
                 // Positions on the owner's body are widened by the body chunk's radius so climbers
                 // can catch them.
-                return (Saint as Creature).mainBodyChunk.rad + radius;
+                return Saint.mainBodyChunk.rad + radius;
             }
 
             return radius;
