@@ -184,10 +184,9 @@ namespace Saint_ClimbaleTounge
             // Only players that have a tongue get a vine.
             if (self.tongue != null)
             {
-                DummyVine thePlayer;
                 // The table accepts one entry per key, so an existing entry is kept rather than
                 // added twice.
-                if(!SaintToungeTable.TryGetValue(self, out thePlayer))
+                if(!SaintToungeTable.TryGetValue(self, out _))
                 SaintToungeTable.Add(self, new DummyVine(self.tongue ,self));
                 AddVine(self.room, self);
             }
